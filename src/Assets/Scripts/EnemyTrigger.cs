@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class EnemyTrigger : MonoBehaviour {
+
+    public GameObject enemy;
+    public AudioClip hitReceivedSound;
+    void OnTriggerEnter(Collider other)
+    {
+        Debug.Log("OnTriggerEnter Decreasing enemy's life");
+        if(other.tag == "Player")
+        {
+            AudioSource.PlayClipAtPoint(hitReceivedSound, transform.position);
+            GameObject targetPlayer = GameObject.FindGameObjectWithTag("Player");
+            Animator anim = targetPlayer.GetComponent<Animator>();
+
+            if (anim.GetBool("Combo"))
+            {
+                Enemy ee = enemy.GetComponent<Enemy>();
+                ee.decreaseLife();
+            }
+            
+
+        }
+        
+    }
+}
