@@ -16,7 +16,7 @@ public class Program
             Play(line);
         Console.WriteLine("Level: " + Application.loadedLevelName);
         foreach (GameObject g in Application.scene)
-            Console.WriteLine(Describe(g));
+            Console.WriteLine($"{g.name} {g.transform.position} {g.GetComponent<Player>()?.life}{g.GetComponent<Enemy>()?.life}{g.GetComponent<SpriteRenderer>()?.sprite.name}");
     }
 
     public static void Register()
@@ -78,7 +78,6 @@ public class Program
         enemyScript.me = enemy;
         enemyScript.effect = Prefab("HitEffect");
         enemyScript.hitReceivedSound = new AudioClip { name = "enemyDeathSound" };
-        enemyScript.walkSound = new AudioClip { name = "walkSound" };
         EnemyTrigger trigger = enemy.AddComponent<EnemyTrigger>();
         trigger.enemy = enemy;
         trigger.hitReceivedSound = new AudioClip { name = "enemyHitSound" };
@@ -128,17 +127,5 @@ public class Program
     static float Number(string text)
     {
         return float.Parse(text, CultureInfo.InvariantCulture);
-    }
-
-    static string Describe(GameObject g)
-    {
-        string text = g.name + " " + g.transform.position;
-        if (g.GetComponent<Player>())
-            text += " life " + g.GetComponent<Player>().life;
-        if (g.GetComponent<Enemy>())
-            text += " life " + g.GetComponent<Enemy>().life;
-        if (g.GetComponent<SpriteRenderer>())
-            text += " sprite " + g.GetComponent<SpriteRenderer>().sprite.name;
-        return text;
     }
 }

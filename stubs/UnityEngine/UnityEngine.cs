@@ -172,15 +172,7 @@ namespace UnityEngine
     {
         public float x, y, z, w;
 
-        public Quaternion(float x, float y, float z, float w)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-            this.w = w;
-        }
-
-        public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+        public static Quaternion identity => new Quaternion { w = 1 };
 
         // Unity's order: z first, then x, then y.
         public static Quaternion Euler(float x, float y, float z)
@@ -189,7 +181,7 @@ namespace UnityEngine
             float cx = (float)Math.Cos(x * r), sx = (float)Math.Sin(x * r);
             float cy = (float)Math.Cos(y * r), sy = (float)Math.Sin(y * r);
             float cz = (float)Math.Cos(z * r), sz = (float)Math.Sin(z * r);
-            return new Quaternion(cy * sx * cz + sy * cx * sz, sy * cx * cz - cy * sx * sz, cy * cx * sz - sy * sx * cz, cy * cx * cz + sy * sx * sz);
+            return new Quaternion { x = cy * sx * cz + sy * cx * sz, y = sy * cx * cz - cy * sx * sz, z = cy * cx * sz - sy * sx * cz, w = cy * cx * cz + sy * sx * sz };
         }
 
         public static Vector3 operator *(Quaternion q, Vector3 v)
@@ -280,7 +272,6 @@ namespace UnityEngine
         public void AddForce(Vector2 force) => velocity += force * Time.deltaTime;
     }
 
-    // The box that both kinds of collider are: a size around the transform's position.
     public class Box : Component
     {
         public Vector2 size;
