@@ -25,8 +25,9 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    int index = source.components.IndexOf(field.GetValue(c) as Component);
-                    if (field.GetValue(c) == source)
+                    object value = field.GetValue(c);
+                    int index = source.components.IndexOf(value as Component);
+                    if (value == source)
                         field.SetValue(c, copy);
                     else if (index >= 0)
                         field.SetValue(c, copy.components[index]);
