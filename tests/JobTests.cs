@@ -103,11 +103,11 @@ public class JobTests
     {
         Play("50");
         Animator anim = enemy.GetComponent<Animator>();
-        bool facing = anim.GetBool("FacingRightE");
+        Assert.False(anim.GetBool("FacingRightE"));
         Assert.True(enemy.transform.position.x < 3.5f);
         Assert.Equal(-1, enemy.GetComponent<Rigidbody2D>().velocity.x, 0.001f);
         Play("60 Horizontal=1", "60");
-        Assert.NotEqual(facing, anim.GetBool("FacingRightE"));
+        Assert.True(anim.GetBool("FacingRightE"));
         Assert.True(enemy.GetComponent<Rigidbody2D>().velocity.x > 0);
     }
 

@@ -50,8 +50,7 @@ public class Enemy : MonoBehaviour {
     private void Flip()
     {
         Debug.Log("flip");
-        // Switch the way enemy is labeled as facing and flip scale
-        facingRight = !facingRight;
+        // Switch the way enemy moves to the side it is labeled as facing
         h *= -1;
         anim.SetBool("FacingRightE", facingRight);
     }
