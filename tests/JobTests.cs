@@ -49,7 +49,7 @@ public class JobTests
     [Fact]
     public void RunPushesUpToMaxSpeedAndFlipsButNotDuringACombo()
     {
-        Play("1 Fire1", "10 Horizontal=1");
+        Play("2 Fire1", "10 Horizontal=1");
         Assert.Equal(0, player.transform.position.x);
         Play("20", "1 Horizontal=-1", "30 Horizontal=1");
         Assert.True(player.transform.position.x > 2);
@@ -76,7 +76,7 @@ public class JobTests
         Animator anim = player.GetComponent<Animator>();
         foreach (int hit in new[] { 1, 2, 3, 1 })
         {
-            Play("1 Fire1");
+            Play("2 Fire1");
             Assert.Equal(hit, anim.GetInteger("Hit"));
         }
         Assert.Equal(4, output.ToString().Split("Sound hitSound").Length - 1);
@@ -92,9 +92,9 @@ public class JobTests
     {
         Play("200");
         float life = player.GetComponent<Player>().life;
-        Play("1");
+        Play("1 Fire1");
         Assert.Equal(life - 0.1f, player.GetComponent<Player>().life, 0.001f);
-        Play("1 Fire1", "10");
+        Play("10");
         Assert.Equal(life - 0.1f, player.GetComponent<Player>().life, 0.001f);
     }
 

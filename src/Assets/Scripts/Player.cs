@@ -18,6 +18,7 @@ public class Player : MonoBehaviour
     private float LastPress;
     private float Atime;
     private bool jump = false;
+    private bool fire = false;
     public AudioClip hitSound;
     private float timer; 
     private static int idle = Animator.StringToHash("Base.Idle");
@@ -45,6 +46,8 @@ public class Player : MonoBehaviour
         {
             anim.SetBool("Jump", false);
         }
+        if (Input.GetButtonDown("Fire1"))
+            fire = true;
         
     }
 
@@ -80,8 +83,9 @@ public class Player : MonoBehaviour
         
             AnimatorStateInfo currentState = anim.GetCurrentAnimatorStateInfo(0);
 
-            if (Input.GetButtonDown("Fire1"))
+            if (fire)
           {
+                fire = false;
                 LastPress = Time.timeSinceLevelLoad ;
                 AudioSource.PlayClipAtPoint(hitSound, transform.position);
                 combo ++;
