@@ -37,9 +37,9 @@ public class CameraFollow : MonoBehaviour {
         this.transform.position = target.position;
 
         this.transform.position -= currentRotation*Vector3.forward*distance;
-        Vector3 v0 = transform.position;
-        v0.y = currentHeight;
-        this.transform.position = v0;
+        Vector3 position = transform.position;
+        position.y = currentHeight;
+        this.transform.position = position;
         this.transform.LookAt(target);
         if (startTime > 1)
         {
