@@ -27,8 +27,8 @@ public class CandyLand : MonoBehaviour {
                 GameObject[] target = GameObject.FindGameObjectsWithTag("background");
                 foreach (GameObject p in target)
                 {
-                    SwitchBackground pp = p.GetComponent<SwitchBackground>();
-                    pp.switchBG();
+                    SwitchBackground switcher = p.GetComponent<SwitchBackground>();
+                    switcher.switchBG();
                     switchbg = true;
                 }
             }

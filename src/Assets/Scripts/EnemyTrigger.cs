@@ -15,8 +15,8 @@ public class EnemyTrigger : MonoBehaviour {
 
             if (anim.GetBool("Combo"))
             {
-                Enemy ee = enemy.GetComponent<Enemy>();
-                ee.decreaseLife();
+                Enemy enemyScript = enemy.GetComponent<Enemy>();
+                enemyScript.decreaseLife();
             }
             
 

@@ -17,8 +17,8 @@ public class Grounded : MonoBehaviour {
     {
         if (other.gameObject.tag == "ground")
         {
-            Player mee = me.GetComponent<Player>();
-            mee.setGround(true);
+            Player player = me.GetComponent<Player>();
+            player.setGround(true);
         }
     }
 
@@ -26,8 +26,8 @@ public class Grounded : MonoBehaviour {
     {
         if (other.gameObject.tag == "ground")
         {
-            Player mee = me.GetComponent<Player>();
-            mee.setGround(false);
+            Player player = me.GetComponent<Player>();
+            player.setGround(false);
         }
 
     }

@@ -19,8 +19,8 @@ public class PlayerCollision : MonoBehaviour
     {
         if (other.gameObject.tag == "Enemy")
         {
-            Player mee = me.GetComponent<Player>();
-            mee.decreaseLife();
+            Player player = me.GetComponent<Player>();
+            player.decreaseLife();
         }
     }
 }
