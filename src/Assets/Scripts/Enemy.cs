@@ -25,8 +25,7 @@ public class Enemy : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         GameObject targetPlayer = GameObject.FindGameObjectWithTag("Player");
-        Player player = targetPlayer.GetComponent<Player>();
-        facingRight = (targetPlayer.transform.position.x - transform.position.x) > 0 ? true : false;
+        facingRight = (targetPlayer.transform.position.x - transform.position.x) > 0;
         
      
             rigidbody2D.AddForce(Vector2.right * h * moveForce);

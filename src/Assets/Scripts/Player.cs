@@ -58,7 +58,7 @@ public class Player : MonoBehaviour
         // Cache the horizontal input.
         float h = Input.GetAxis("Horizontal");
         // The Speed animator parameter is set to the horizontal input.
-       anim.SetFloat("Speed", h); ;
+       anim.SetFloat("Speed", h);
  
             // If the player is changing direction (h has a different sign to velocity.x) or hasn't reached maxSpeed yet...
             if (h * rigidbody2D.velocity.x < maxSpeed && anim.GetBool("Combo") == false)
