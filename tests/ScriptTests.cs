@@ -6,12 +6,12 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class ScriptTests
 {
     GameObject player, enemy;
     StringWriter output = new StringWriter();
 
-    public JobTests()
+    public ScriptTests()
     {
         Console.SetOut(output);
         Program.Register();
